@@ -249,6 +249,7 @@ public static class Scenes
     {
         var zombie = Make("Zombie", null, 15, "Zombie");
         zombie.transform.localPosition = new Vector3(0, 0, 30);
+        zombie.AddComponent<BoxCollider>();
         var ctrl = zombie.AddComponent<ZombieCtrl>();
         ctrl.health = 50;
         zombie.AddComponent<Animator>();
