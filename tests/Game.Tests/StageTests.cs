@@ -55,7 +55,6 @@ public class StageTests
         Assert.Equal(68, hero.maxStamina);
         Assert.False(PlayerManager.rt.canvasFichas1.activeSelf);
         Assert.True(PlayerManager.rt.canvasHealth1.activeSelf);
-        Assert.Equal(Color.red, hero.GetComponentInChildren<MaterialColor>().mat.color);
 
         // Each stat is capped at 99; a name that is no hero leaves the earlier values.
         World.Scene(2);
@@ -68,6 +67,16 @@ public class StageTests
         HeroesDatabase.rt.LoadHero("Nobody", "");
         Assert.Equal(99, HeroesDatabase.rt.power);
         Assert.Equal(6, HeroesDatabase.rt.level);
+    }
+
+    [Fact]
+    public void TheHerosBodyTakesItsColour()
+    {
+        World.Scene(2);
+        World.Cards.ChooseHeroCardRight();
+        var hero = World.Choose("Andrea");
+        World.Run(1);
+        Assert.Equal(Color.red, hero.GetComponentInChildren<MaterialColor>().mat.color);
     }
 
     [Fact]

@@ -7,10 +7,13 @@ using Xunit;
 /// <summary>Starts the game as the program does (example/Scenes.cs, the stand-in's loop) and plays the engine's part.</summary>
 static class World
 {
+    static string folder;
+
     public static void Fresh()
     {
         Loop.Clear();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        if (folder != null) Directory.Delete(folder, true);
+        Application.persistentDataPath = folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Scenes.RegisterPrefabs();
         SceneManager.sceneLoaded += Scenes.OnSceneLoaded;
     }
