@@ -12,7 +12,7 @@ static class World
     public static void Fresh()
     {
         Loop.Clear();
-        if (folder != null) Directory.Delete(folder, true);
+        if (Directory.Exists(folder)) Directory.Delete(folder, true);
         Application.persistentDataPath = folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Scenes.RegisterPrefabs();
         SceneManager.sceneLoaded += Scenes.OnSceneLoaded;
