@@ -40,13 +40,13 @@ namespace UnityEngine
     /// <summary>Keeps the parameters it is set; a trigger reads true until ResetTrigger.</summary>
     public class Animator : Behaviour
     {
-        Dictionary<string, float> floats;
-        Dictionary<string, bool> bools;
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public bool applyRootMotion { get; set; }
-        public void SetFloat(string name, float value) => (floats ??= new Dictionary<string, float>())[name] = value;
-        public float GetFloat(string name) => floats != null && floats.TryGetValue(name, out var v) ? v : 0f;
-        public void SetBool(string name, bool value) => (bools ??= new Dictionary<string, bool>())[name] = value;
-        public bool GetBool(string name) => bools != null && bools.TryGetValue(name, out var v) && v;
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetTrigger(string name) => SetBool(name, true);
         public void ResetTrigger(string name) => SetBool(name, false);
     }

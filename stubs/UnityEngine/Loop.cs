@@ -178,14 +178,9 @@ namespace UnityEngine
             var c = new GameObject(g.name) { tag = g.tag, layer = g.layer, active = g.active };
             map[g] = c;
             map[g.transform] = c.transform;
+            c.transform.parent = parent;
             c.transform.localPosition = g.transform.localPosition;
             c.transform.localRotation = g.transform.localRotation;
-            if (parent != null)
-            {
-                c.transform.parent = parent;
-                c.transform.localPosition = g.transform.localPosition;
-                c.transform.localRotation = g.transform.localRotation;
-            }
             foreach (var part in g.components.Where(p => !(p is Transform)))
             {
                 var n = (Component)System.Activator.CreateInstance(part.GetType(), true);
@@ -212,6 +207,12 @@ namespace UnityEngine
             {
                 var n = (IList)System.Activator.CreateInstance(v.GetType());
                 foreach (var e in list) n.Add(Remap(e, map));
+                return n;
+            }
+            if (v is IDictionary dictionary)
+            {
+                var n = (IDictionary)System.Activator.CreateInstance(v.GetType());
+                foreach (DictionaryEntry e in dictionary) n.Add(e.Key, Remap(e.Value, map));
                 return n;
             }
             return v;
