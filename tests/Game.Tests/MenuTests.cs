@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -6,7 +5,7 @@ using Xunit;
 
 public class MenuTests
 {
-    const string emptySlots = "{\"slot1\":\"\",\"slot2\":\"\",\"slot3\":\"Bob\",\"slot4\":\"\",\"slot5\":\"\",\"slot6\":\"\",\"slotSelected\":0}";
+    const string slotThreeIsBob = "{\"slot1\":\"\",\"slot2\":\"\",\"slot3\":\"Bob\",\"slot4\":\"\",\"slot5\":\"\",\"slot6\":\"\",\"slotSelected\":0}";
 
     [Fact]
     public void NewGameWritesTheSaveAndSettingsAndLoadsTheLobby()
@@ -31,8 +30,8 @@ public class MenuTests
     public void TakenOrEmptyNamesAndUsedSlotsAreRefused()
     {
         World.Menu();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "settings.Extension"), emptySlots);
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "Bob.Extension"), "{}");
+        World.Write("settings", slotThreeIsBob);
+        World.Write("Bob", "{}");
         var menu = MainMenuManager.rt;
         menu.MenuSlotsActive();
         menu.Slot1Choosed();
@@ -49,7 +48,7 @@ public class MenuTests
             Assert.False(menu.msgNameAlreadyExists.activeSelf);
         }
         Assert.Equal("{}", World.Saved("Bob"));
-        Assert.Equal(emptySlots, World.Saved("settings"));
+        Assert.Equal(slotThreeIsBob, World.Saved("settings"));
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 
         menu.MenuSlotsActive();
@@ -69,8 +68,8 @@ public class MenuTests
     public void LoadGameReadsTheSlotsSaveAndLoadsTheLobby()
     {
         World.Menu();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "settings.Extension"), emptySlots);
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "Bob.Extension"),
+        World.Write("settings", slotThreeIsBob);
+        World.Write("Bob",
             "{\"levelAndrea\":4,\"healthAndrea\":70,\"ACTmyplayerp1\":true,\"ACTmagnusp1\":true,\"level2\":true}");
         var menu = MainMenuManager.rt;
         menu.MenuSlotsLoadActive();
@@ -88,7 +87,7 @@ public class MenuTests
 
         // A slot whose save file is missing keeps the prefab's values.
         World.Menu();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "settings.Extension"), emptySlots);
+        World.Write("settings", slotThreeIsBob);
         MainMenuManager.rt.MenuSlotsLoadActive();
         MainMenuManager.rt.Slot3LoadChoosed();
         Assert.Equal(1, HeroesDatabase.rt.levelAndrea);

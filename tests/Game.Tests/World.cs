@@ -63,6 +63,8 @@ static class World
 
     public static string Saved(string name) => File.ReadAllText(Path.Combine(Application.persistentDataPath, name + ".Extension"));
 
+    public static void Write(string name, string json) => File.WriteAllText(Path.Combine(Application.persistentDataPath, name + ".Extension"), json);
+
     public static void Press(string button)
     {
         Input.SetButton(button, true);
