@@ -139,11 +139,12 @@ public class CanvasManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows only the card at numCardChoosed; when that hero is not alive it moves one step the
-    /// same way and calls itself again until it finds a living one.
+    /// Shows only the card at actualHero, kept in numCardChoosed; when that hero is not alive it
+    /// moves one step the same way and calls itself again until it finds a living one.
     /// </summary>
     public void ChooseHeroCard(int actualHero, bool afterRight)
     {
+        numCardChoosed = actualHero;
 
         // Actualiza la lista de hero, a los que quedan vivos restando los que esté usando un player
         HeroManager.rt.AddHeroesLeftToBoolList();

@@ -171,12 +171,15 @@ public class LobbyManager : MonoBehaviour {
 				}
 				if (Cam2 != null) {
 					Cam2.tag = "Cam1";
+					Cam2.GetComponent<MainCamera> ().numPlayer = "1";
 				}
 				if (Cam3 != null) {
 					Cam3.tag = "Cam2";
+					Cam3.GetComponent<MainCamera> ().numPlayer = "2";
 				}
 				if (Cam4 != null) {
 					Cam4.tag = "Cam3";
+					Cam4.GetComponent<MainCamera> ().numPlayer = "3";
 				}
 				// Only the count drops; the Player and Cam fields and the IsChoosen flags are not
 				// changed here.

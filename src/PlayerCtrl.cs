@@ -510,6 +510,7 @@ public class PlayerCtrl : MonoBehaviour {
                 HeroesDatabase.rt.OUTmagnusp1 = true;
             }
         }
+        HeroManager.rt.AddHeroesLeftToBoolList();
         HeroManager.rt.TakeAllCrystals();
         Finish();
     }

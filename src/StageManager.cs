@@ -87,7 +87,7 @@ public class StageManager : MonoBehaviour
         // si te llegas a la meta se setea el tiempo record de la etapa
         if (isSetTimeRecord == false && !thisIsLobby)
         {
-            timeStage -= Time.deltaTime;
+            timeStage = Mathf.MoveTowards(timeStage, 0, Time.deltaTime);
             txtTime.text = timeStage.ToString("0");
             // Fill is the fraction of time left, e.g. 30 of 120 seconds gives 0.25; a timeStage of
             // zero at Start would make timeStageMax zero here.

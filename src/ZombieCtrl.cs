@@ -72,7 +72,7 @@ public class ZombieCtrl : MonoBehaviour {
 			isWatchingPlayer = false;
 			isNowAttacking = false;
 			isAttacking = false;
-			navMeshAgent.isStopped = false;
+			navMeshAgent.isStopped = !isAlive;
 
 		}
 
@@ -137,6 +137,6 @@ public class ZombieCtrl : MonoBehaviour {
 	void StopNav()
 	{
 		isNowAttacking = false;
-		navMeshAgent.isStopped = false;
+		navMeshAgent.isStopped = !isAlive;
 	}
 }

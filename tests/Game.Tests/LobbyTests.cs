@@ -25,13 +25,16 @@ public class LobbyTests
         var fourth = GameObject.FindWithTag("Player4");
         var cam2 = GameObject.FindWithTag("Cam2");
         LobbyManager.rt.DeletePlayer(1);
-        World.Run(1);
+        World.Run(2);
         Assert.Equal(3, LobbyManager.rt.players);
         Assert.Equal("Player1", second.tag);
         Assert.Equal("1", second.GetComponent<PlayerCtrl>().numPlayer);
         Assert.Equal("Player3", fourth.tag);
         Assert.Equal("3", fourth.GetComponent<PlayerCtrl>().numPlayer);
         Assert.Equal("Cam1", cam2.tag);
+        Assert.Same(second, cam2.GetComponent<MainCamera>().target);
+        Assert.Equal(new Rect(0, .5f, .5f, .5f), View(1));
+        Assert.Equal(new Rect(.5f, .5f, .5f, .5f), View(3));
         Assert.Null(GameObject.FindWithTag("Player4"));
     }
 

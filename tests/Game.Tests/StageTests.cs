@@ -35,6 +35,15 @@ public class StageTests
         World.Run(1);
         Assert.Equal("50", cards.txtPower.text);
         Assert.Equal(Color.yellow, cards.txtPower.color);
+
+        // When the picker comes back after a hero is gone, it starts again from the left.
+        HeroesDatabase.rt.ACTdantep1 = true;
+        cards.ChooseHeroCardRight();
+        cards.ChooseHeroCardRight();
+        var magnus = World.Choose("Magnus");
+        World.Touch(magnus.groundSensor, World.Get<Collider>("Water"));
+        World.Run(1);
+        Assert.Equal(new[] { "MyPlayer" }, HeroManager.rt.cardsp1.FindAll(c => c.activeSelf).ConvertAll(c => c.name));
     }
 
     [Fact]
@@ -332,6 +341,14 @@ public class StageTests
             Assert.Equal(new[] { stage == 2, stage == 3, stage == 4 }, new[] { GameDatabase.rt.level1, GameDatabase.rt.level2, GameDatabase.rt.level3 });
             Assert.True(StageManager.rt.youWin.activeSelf);
         }
+
+        // A capsule still carried when the last crystal is taken rescues its hero too.
+        World.Scene(2);
+        var carrier = World.Choose("MyPlayer");
+        World.Touch(Object.Instantiate(Resources.Load("Capsulas/MagnusCapsule", typeof(GameObject))) as GameObject, carrier);
+        Win(carrier);
+        Assert.True(HeroesDatabase.rt.ACTmagnusp1);
+        Assert.Equal(2, HeroesDatabase.rt.levelMagnus);
     }
 
     [Fact]
@@ -380,6 +397,8 @@ public class StageTests
         Assert.False(HeroManager.rt.timeOutMenu.activeSelf);
         stage.timeStage = 0.05f;
         World.Run(2);
+        Assert.Equal("0", stage.txtTime.text);
+        Assert.Equal(0, stage.timeFill.fillAmount);
         Assert.True(HeroManager.rt.p1AreDead);
         Assert.True(HeroManager.rt.timeOutMenu.activeSelf);
         Assert.True(HeroesDatabase.rt.ACTmyplayerp1);
@@ -434,6 +453,16 @@ public class StageTests
         Assert.True(agent.isStopped);
         World.Run(2);
         Assert.False(agent.isStopped);
+
+        // Once dead it stays stopped, through the end of an attack and without a player.
+        World.Touch("Zombie/AttackZone", hero);
+        World.Run(5);
+        zombie.health = 0;
+        World.Run(16);
+        Assert.True(agent.isStopped);
+        World.Touch("Zombie/WatchZone", hero, "OnTriggerExit");
+        World.Run(1);
+        Assert.True(agent.isStopped);
     }
 
     [Fact]
