@@ -1,6 +1,6 @@
 /*
- * Keeps the stage flags across scene loads. The first instance is kept with DontDestroyOnLoad, and
- * rt always points to the instance that ran Awake most recently.
+ * Keeps the stage flags across scene loads. The instance that becomes rt is kept with
+ * DontDestroyOnLoad; a copy that wakes while it lives is destroyed.
  */
 using UnityEngine;
 
@@ -26,12 +26,14 @@ public class GameDatabase : MonoBehaviour
 
     void Awake()
     {
-        rt = this;
-        if (!created)
+        if (created && rt != null)
         {
-            DontDestroyOnLoad(this.gameObject);
-            created = true;
+            Destroy(this.gameObject);
+            return;
         }
+        rt = this;
+        DontDestroyOnLoad(this.gameObject);
+        created = true;
     }
 
 }

@@ -83,13 +83,16 @@ public class HeroesDatabase : MonoBehaviour
 
     void Awake()
     {
-        // rt moves to each new instance, but only the first one is kept across loads.
-        rt = this;
-        if (!created)
+        // A copy that wakes while the kept instance lives is destroyed; otherwise this one becomes
+        // rt and is kept across loads.
+        if (created && rt != null)
         {
-            DontDestroyOnLoad(this.gameObject);
-            created = true;
+            Destroy(this.gameObject);
+            return;
         }
+        rt = this;
+        DontDestroyOnLoad(this.gameObject);
+        created = true;
     }
 
 

@@ -40,8 +40,8 @@ public class MainCamera : MonoBehaviour
 
     void Start()
     {
-        // These lookups still use the Inspector value of numPlayer. Update repeats the target
-        // lookup with the final number.
+        // These lookups still use the Inspector value of numPlayer. Update repeats them with the
+        // final number.
         startPosCamera = GameObject.Find("StartPosCamera" + numPlayer);
         target = GameObject.FindWithTag("Player"+numPlayer);
         mainCamera = gameObject.GetComponentInChildren<Camera>();
@@ -66,6 +66,7 @@ public class MainCamera : MonoBehaviour
             target = GameObject.FindWithTag("Player" + numPlayer);
             if (target==null)
             {
+                startPosCamera = GameObject.Find("StartPosCamera" + numPlayer);
                 target = startPosCamera;
             }
         

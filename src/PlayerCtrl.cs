@@ -123,17 +123,20 @@ public class PlayerCtrl : MonoBehaviour {
 
     /// <summary>
     /// Losing (health at or below zero, or stage time run out) is checked before the all-crystals
-    /// win, and CapsuleLeave destroys this object, so losing takes priority in the same frame.
+    /// win, and CapsuleLeave destroys this object and ends this Update, so losing takes priority in
+    /// the same frame.
     /// </summary>
     void Update()
     {
         if (health <= 0)
         {
             CapsuleLeave();
+            return;
         }
         if (StageManager.rt.timeStage <= 0)
         {
             CapsuleLeave();
+            return;
         }
         // Every hero runs this check, so each live player reaches AllCrystalsTaken once the stage
         // count matches.
@@ -159,7 +162,7 @@ public class PlayerCtrl : MonoBehaviour {
                 health = maxHealth;
             }
             //If it is under limit than increase the stamina
-            stamina = Mathf.MoveTowards(stamina, 99f, Time.deltaTime * staminaUpSpeed);
+            stamina = Mathf.MoveTowards(stamina, maxStamina, Time.deltaTime * staminaUpSpeed);
 
             //Input jump character when grounded
             if (Input.GetButtonDown("Jump" + numPlayer) && grounded == true)

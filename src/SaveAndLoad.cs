@@ -111,8 +111,9 @@ public class SaveAndLoad : MonoBehaviour {
 			// errors are not caught here.
 			FileStream file = File.Open (Application.persistentDataPath + "/" + fileName + ".Extension", FileMode.Open);
 			StreamReader reader = new StreamReader (file);
-			SaveManager saveManager = JsonUtility.FromJson<SaveManager> (reader.ReadToEnd ());
+			string json = reader.ReadToEnd ();
 			reader.Close ();
+			SaveManager saveManager = JsonUtility.FromJson<SaveManager> (json);
 
 			HeroesDatabase.rt.levelMyPlayer = saveManager.levelMyPlayer;
 			HeroesDatabase.rt.healthMyPlayer = saveManager.healthMyPlayer;
@@ -188,8 +189,9 @@ public class SaveAndLoad : MonoBehaviour {
 		if (File.Exists (Application.persistentDataPath + "/settings.Extension")) {
 			FileStream file = File.Open (Application.persistentDataPath + "/settings.Extension", FileMode.Open);
 			StreamReader reader = new StreamReader (file);
-			SettingsManager settingsManager = JsonUtility.FromJson<SettingsManager> (reader.ReadToEnd ());
+			string json = reader.ReadToEnd ();
 			reader.Close ();
+			SettingsManager settingsManager = JsonUtility.FromJson<SettingsManager> (json);
 
 			SettingsDatabase.rt.slot1 = settingsManager.slot1;
 			SettingsDatabase.rt.slot2 = settingsManager.slot2;

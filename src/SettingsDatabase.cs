@@ -20,13 +20,15 @@ public class SettingsDatabase : MonoBehaviour {
 	public string saveGameName;
 	
 	private void Awake () {
-		// rt always points at the newest instance, even one created after the persistent one.
-		rt = this;
-		if (!created) {
-			// Only the first instance is kept across scene loads, through the static created flag.
-			DontDestroyOnLoad (this.gameObject);
-			created = true;
+		// A copy that wakes while the kept instance lives, such as the one in a menu loaded again,
+		// is destroyed; otherwise this one becomes rt and is kept across scene loads.
+		if (created && rt != null) {
+			Destroy (this.gameObject);
+			return;
 		}
+		rt = this;
+		DontDestroyOnLoad (this.gameObject);
+		created = true;
 	}
 
 	// Use this for initialization

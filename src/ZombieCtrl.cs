@@ -1,8 +1,8 @@
 /*
  * Drives the enemy's NavMesh movement and animation each frame from flags other scripts set.
  * Without a watched player it loops through waypoints at speed 5, and with one it chases at speed
- * 10. isAttacking pauses it for a two-second attack until StopNav resumes it. When health reaches
- * zero, the death runs once and ZombieDestroy later releases the bonus.
+ * 10. isAttacking pauses a living enemy for a two-second attack until StopNav resumes it. When
+ * health reaches zero, the death runs once and ZombieDestroy later releases the bonus.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -101,7 +101,7 @@ public class ZombieCtrl : MonoBehaviour {
 		}
 
 		// isNowAttacking blocks a new attack until StopNav clears it two seconds later.
-		if (isAttacking && !isNowAttacking) 
+		if (isAttacking && !isNowAttacking && isAlive) 
 		{
 			isNowAttacking = true;
 

@@ -73,9 +73,10 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Empties the world, kept objects, prefabs, pending calls, input, time and sceneLoaded.</summary>
+        /// <summary>Empties the world, kept objects, prefabs, pending calls, input, time and sceneLoaded; the world's objects count as destroyed.</summary>
         public static void Clear()
         {
+            foreach (var g in objects.ToArray()) Kill(g);
             objects.Clear();
             fresh.Clear();
             kept.Clear();

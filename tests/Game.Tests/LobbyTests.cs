@@ -117,6 +117,7 @@ public class LobbyTests
         Assert.Equal(5, HeroesDatabase.rt.levelMagnus);
 
         HeroesDatabase.rt.levelDante = 2;
+        var settings = SettingsDatabase.rt;
         HeroManager.rt.timeOutMenu.SetActive(true);
         HeroManager.rt.timeOutMenu.GetComponent<CanvasSceneManager>().GoToMenu();
         Assert.Contains("\"levelDante\":2", World.Saved("Ana"));
@@ -124,5 +125,23 @@ public class LobbyTests
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(MainMenuManager.rt.buttonsMain);
         Assert.Equal(2, HeroesDatabase.rt.levelDante);
+        Assert.Same(settings, SettingsDatabase.rt);
+
+        // The next game's databases are kept in turn, and a copy made while they live is dropped.
+        MainMenuManager.rt.Slot2Choosed();
+        MainMenuManager.rt.inputField.text = "Bea";
+        MainMenuManager.rt.GoNewGame();
+        World.Run(2);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.True(HeroesDatabase.rt != null && GameDatabase.rt != null && SettingsDatabase.rt != null);
+        Assert.Equal(1, HeroesDatabase.rt.levelDante);
+        HeroesDatabase.rt.levelDante = 4;
+        GameDatabase.rt.level2 = true;
+        foreach (var copy in new[] { "HeroesDatabase", "GameDatabase" })
+            Object.Instantiate(Resources.Load("Savedata/" + copy, typeof(GameObject)));
+        World.Run(1);
+        Assert.Equal(4, HeroesDatabase.rt.levelDante);
+        Assert.True(GameDatabase.rt.level2);
+        Assert.Null(GameObject.Find("GameDatabase(Clone)"));
     }
 }

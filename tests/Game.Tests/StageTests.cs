@@ -151,7 +151,7 @@ public class StageTests
         hero.stamina = 200;
         hero.health = 200;
         World.Run(2);
-        Assert.Equal(hero.maxStamina + 0.1f, hero.stamina, 3);
+        Assert.Equal(hero.maxStamina, hero.stamina);
         Assert.Equal(hero.maxHealth, hero.health);
 
         // In the lobby the hero only walks.
@@ -255,6 +255,23 @@ public class StageTests
         Assert.True(hero == null);
         Assert.NotNull(GameObject.Find("MyPlayerCapsule(Clone)"));
         Assert.Null(GameObject.Find("Capsule"));
+
+        // A hero dying as the last crystal is taken wins nothing; dying as time runs out leaves one capsule.
+        foreach (var timeOut in new[] { false, true })
+        {
+            World.Scene(2);
+            World.Cards.ChooseHeroCardRight();
+            hero = World.Choose("Andrea");
+            for (int i = 1; i <= (timeOut ? 0 : 3); i++) World.Touch("Crystal" + i, hero);
+            if (timeOut) StageManager.rt.timeStage = 0.05f;
+            hero.health = 0;
+            World.Run(1);
+            Assert.False(HeroesDatabase.rt.OUTandreap1);
+            Assert.Equal(1, HeroesDatabase.rt.levelAndrea);
+            Object.Destroy(GameObject.Find("AndreaCapsule(Clone)"));
+            World.Run(1);
+            Assert.Null(GameObject.Find("AndreaCapsule(Clone)"));
+        }
     }
 
     [Fact]
@@ -280,7 +297,7 @@ public class StageTests
         Assert.Null(GameObject.Find("Kit"));
         Assert.Null(GameObject.Find("Power"));
         Assert.Equal(hero.maxHealth, hero.health);
-        Assert.Equal(hero.maxStamina + 0.1f, hero.stamina, 3);
+        Assert.Equal(hero.maxStamina, hero.stamina);
     }
 
     [Fact]
@@ -458,8 +475,11 @@ public class StageTests
         World.Touch("Zombie/AttackZone", hero);
         World.Run(5);
         zombie.health = 0;
+        zombie.GetComponent<Animator>().ResetTrigger("Attack");
         World.Run(16);
         Assert.True(agent.isStopped);
+        World.Run(1);
+        Assert.False(zombie.GetComponent<Animator>().GetBool("Attack"));
         World.Touch("Zombie/WatchZone", hero, "OnTriggerExit");
         World.Run(1);
         Assert.True(agent.isStopped);
