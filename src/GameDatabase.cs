@@ -7,7 +7,6 @@ using UnityEngine;
 public class GameDatabase : MonoBehaviour
 {
     public static GameDatabase rt = null;
-    private static bool created = false;
 
 
 
@@ -26,14 +25,13 @@ public class GameDatabase : MonoBehaviour
 
     void Awake()
     {
-        if (created && rt != null)
+        if (rt != null)
         {
             Destroy(this.gameObject);
             return;
         }
         rt = this;
         DontDestroyOnLoad(this.gameObject);
-        created = true;
     }
 
 }

@@ -11,9 +11,6 @@ public class HeroesDatabase : MonoBehaviour
     public static HeroesDatabase rt = null;
 
 
-    private static bool created = false;
-
-
     /// <summary>
     /// One ACT flag per hero for each player slot p1 to p4. MyPlayer starts set for every slot, and
     /// Andrea also starts set for p1.
@@ -85,14 +82,13 @@ public class HeroesDatabase : MonoBehaviour
     {
         // A copy that wakes while the kept instance lives is destroyed; otherwise this one becomes
         // rt and is kept across loads.
-        if (created && rt != null)
+        if (rt != null)
         {
             Destroy(this.gameObject);
             return;
         }
         rt = this;
         DontDestroyOnLoad(this.gameObject);
-        created = true;
     }
 
 

@@ -7,8 +7,6 @@ public class SettingsDatabase : MonoBehaviour {
 
 	public static SettingsDatabase rt = null;
 
-	private static bool created = false;
-
 	public string slot1;
 	public string slot2;
 	public string slot3;
@@ -22,13 +20,12 @@ public class SettingsDatabase : MonoBehaviour {
 	private void Awake () {
 		// A copy that wakes while the kept instance lives, such as the one in a menu loaded again,
 		// is destroyed; otherwise this one becomes rt and is kept across scene loads.
-		if (created && rt != null) {
+		if (rt != null) {
 			Destroy (this.gameObject);
 			return;
 		}
 		rt = this;
 		DontDestroyOnLoad (this.gameObject);
-		created = true;
 	}
 
 	// Use this for initialization
