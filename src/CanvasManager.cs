@@ -267,25 +267,25 @@ public class CanvasManager : MonoBehaviour
         // to ChooseHero: 0 MyPlayer, 1 Andrea, 2 Magnus, 3 Dante.
         HeroesDatabase.rt.ACTmyplayerp1 = false;
         HeroesDatabase.rt.heroActive1 = "MyPlayer";
-        PlayerManager.rt.ChooseHero(0);
+        PlayerManager.rt.ChooseHero(HeroManager.myplayer);
     }
     public void AndreaGo()
     {
         HeroesDatabase.rt.ACTandreap1 = false;
         HeroesDatabase.rt.heroActive1 = "Andrea";
-        PlayerManager.rt.ChooseHero(1);
+        PlayerManager.rt.ChooseHero(HeroManager.andrea);
     }
     public void MagnusGo()
     {
         HeroesDatabase.rt.ACTmagnusp1 = false;
         HeroesDatabase.rt.heroActive1 = "Magnus";
-        PlayerManager.rt.ChooseHero(2);
+        PlayerManager.rt.ChooseHero(HeroManager.magnus);
     }
     public void DanteGo()
     {
         HeroesDatabase.rt.ACTdantep1 = false;
         HeroesDatabase.rt.heroActive1 = "Dante";
-        PlayerManager.rt.ChooseHero(3);
+        PlayerManager.rt.ChooseHero(HeroManager.dante);
     }
 
 }

@@ -18,19 +18,19 @@ public class Capsule : MonoBehaviour
     {
         // Index order here is 0 MyPlayer, 1 Andrea, 2 Magnus, 3 Dante, the same as ChooseHero; a
         // capsule whose flag is true hides itself at start.
-        if (capsuleName == "MyPlayerCapsule" && HeroManager.rt.ACTheroesp1[0] == true)
+        if (capsuleName == "MyPlayerCapsule" && HeroManager.rt.ACTheroesp1[HeroManager.myplayer] == true)
         {
             gameObject.SetActive(false);
         }
-        if (capsuleName == "AndreaCapsule" && HeroManager.rt.ACTheroesp1[1] == true)
+        if (capsuleName == "AndreaCapsule" && HeroManager.rt.ACTheroesp1[HeroManager.andrea] == true)
         {
             gameObject.SetActive(false);
         }
-        if (capsuleName == "MagnusCapsule" && HeroManager.rt.ACTheroesp1[2] == true)
+        if (capsuleName == "MagnusCapsule" && HeroManager.rt.ACTheroesp1[HeroManager.magnus] == true)
         {
             gameObject.SetActive(false);
         }
-        if (capsuleName == "DanteCapsule" && HeroManager.rt.ACTheroesp1[3] == true)
+        if (capsuleName == "DanteCapsule" && HeroManager.rt.ACTheroesp1[HeroManager.dante] == true)
         {
             gameObject.SetActive(false);
         }

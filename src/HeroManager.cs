@@ -225,7 +225,7 @@ public class HeroManager : MonoBehaviour
         if (!recount)
         {
 
-            if (OUTheroesp1[0])
+            if (OUTheroesp1[myplayer])
             {
                 HeroesDatabase.rt.ACTmyplayerp1 = true;
                 HeroesDatabase.rt.levelMyPlayer = HeroesDatabase.rt.levelMyPlayer + 1;
@@ -236,7 +236,7 @@ public class HeroManager : MonoBehaviour
                 HeroesDatabase.rt.levelMyPlayer = 1;
             }
 
-            if (OUTheroesp1[1])
+            if (OUTheroesp1[andrea])
             {
                 HeroesDatabase.rt.ACTandreap1 = true;
                 HeroesDatabase.rt.levelAndrea = HeroesDatabase.rt.levelAndrea + 1;
@@ -247,7 +247,7 @@ public class HeroManager : MonoBehaviour
                 HeroesDatabase.rt.levelAndrea = 1;
             }
 
-            if (OUTheroesp1[2])
+            if (OUTheroesp1[magnus])
             {
                 HeroesDatabase.rt.ACTmagnusp1 = true;
                 HeroesDatabase.rt.levelMagnus = HeroesDatabase.rt.levelMagnus + 1;
@@ -258,7 +258,7 @@ public class HeroManager : MonoBehaviour
                 HeroesDatabase.rt.levelMagnus = 1;
             }
 
-            if (OUTheroesp1[3])
+            if (OUTheroesp1[dante])
             {
                 HeroesDatabase.rt.ACTdantep1 = true;
                 HeroesDatabase.rt.levelDante = HeroesDatabase.rt.levelDante + 1;
@@ -301,7 +301,7 @@ public class HeroManager : MonoBehaviour
         if (!recount)
         {
 
-            if (ACTheroesp1[0] || OUTheroesp1[0])
+            if (ACTheroesp1[myplayer] || OUTheroesp1[myplayer])
             {
                 HeroesDatabase.rt.ACTmyplayerp1 = true;
                 HeroesDatabase.rt.levelMyPlayer = HeroesDatabase.rt.levelMyPlayer + 1;
@@ -312,7 +312,7 @@ public class HeroManager : MonoBehaviour
                 HeroesDatabase.rt.levelMyPlayer = 1;
             }
 
-            if (ACTheroesp1[1] || OUTheroesp1[1])
+            if (ACTheroesp1[andrea] || OUTheroesp1[andrea])
             {
                 HeroesDatabase.rt.ACTandreap1 = true;
                 HeroesDatabase.rt.levelAndrea = HeroesDatabase.rt.levelAndrea + 1;
@@ -323,7 +323,7 @@ public class HeroManager : MonoBehaviour
                 HeroesDatabase.rt.levelAndrea = 1;
             }
 
-            if (ACTheroesp1[2] || OUTheroesp1[2])
+            if (ACTheroesp1[magnus] || OUTheroesp1[magnus])
             {
                 HeroesDatabase.rt.ACTmagnusp1 = true;
                 HeroesDatabase.rt.levelMagnus = HeroesDatabase.rt.levelMagnus + 1;
@@ -334,7 +334,7 @@ public class HeroManager : MonoBehaviour
                 HeroesDatabase.rt.levelMagnus = 1;
             }
 
-            if (ACTheroesp1[3] || OUTheroesp1[3])
+            if (ACTheroesp1[dante] || OUTheroesp1[dante])
             {
                 HeroesDatabase.rt.ACTdantep1 = true;
                 HeroesDatabase.rt.levelDante = HeroesDatabase.rt.levelDante + 1;
