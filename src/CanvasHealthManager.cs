@@ -91,10 +91,8 @@ public class CanvasHealthManager : MonoBehaviour
     /// </summary>
     private void SetMaxStamina()
     {
-        float maxStam = heroStamina;
-        heroMaxStamina = maxStam;
-        float maxHp = heroHealth;
-        heroMaxHealth = maxHp;
+        heroMaxStamina = heroStamina;
+        heroMaxHealth = heroHealth;
         imgHeroHealthMax.fillAmount = heroMaxHealth / 100f;
         imgHeroStaminaMax.fillAmount = heroMaxStamina / 100f;
 

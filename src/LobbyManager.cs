@@ -151,12 +151,11 @@ public class LobbyManager : MonoBehaviour {
 				GameObject Player4 = GameObject.FindWithTag ("Player4");
 				GameObject Cam4 = GameObject.FindWithTag ("Cam4");
 
-				PlayerCtrl Player1Ctrl = Player1.GetComponent<PlayerCtrl> ();
 				PlayerCtrl Player2Ctrl = Player2.GetComponent<PlayerCtrl> ();
 				PlayerCtrl Player3Ctrl = Player3.GetComponent<PlayerCtrl> ();
 				PlayerCtrl Player4Ctrl = Player4.GetComponent<PlayerCtrl> ();
-				Destroy (Player1.gameObject);
-				Destroy (Cam1.gameObject);
+				Destroy (Player1);
+				Destroy (Cam1);
 				if (Player2 != null) {
 					Player2.tag = "Player1";
 					Player2Ctrl.numPlayer = "1";

@@ -182,10 +182,9 @@ public class MainCamera : MonoBehaviour
         }
 
         
-        Vector3 cameraPosNow;
         // With no target, the rig damps toward the world origin plus nothing, that is toward (0,
         // 0, 0).
-        cameraPosNow = new Vector3();
+        Vector3 cameraPosNow = new Vector3();
         if (target!=null)
         {
             cameraPosNow = target.transform.position + offset;

@@ -230,8 +230,8 @@ public class MainMenuManager : MonoBehaviour {
 	/// by Save.
 	/// </summary>
 	public void LoadGame () {
-		GameObject heroesDatabase = Instantiate(Resources.Load("Savedata/HeroesDatabase",typeof(GameObject))) as GameObject;
-		GameObject gameDatabase = Instantiate(Resources.Load("Savedata/GameDatabase",typeof(GameObject))) as GameObject;
+		Instantiate(Resources.Load("Savedata/HeroesDatabase",typeof(GameObject)));
+		Instantiate(Resources.Load("Savedata/GameDatabase",typeof(GameObject)));
 
 		if (SettingsDatabase.rt.slotSelected == 1) {
 			SettingsDatabase.rt.saveGameName = txtLoadSlot1.text;
@@ -273,8 +273,8 @@ public class MainMenuManager : MonoBehaviour {
 		} else {
 			// The "New" prefabs give the starting values for a fresh save, unlike the ones
 			// LoadGame uses.
-			GameObject heroesDatabase = Instantiate(Resources.Load("Savedata/HeroesDatabaseNew",typeof(GameObject))) as GameObject;
-			GameObject gameDatabase = Instantiate(Resources.Load("Savedata/GameDatabaseNew",typeof(GameObject))) as GameObject;
+			Instantiate(Resources.Load("Savedata/HeroesDatabaseNew",typeof(GameObject)));
+			Instantiate(Resources.Load("Savedata/GameDatabaseNew",typeof(GameObject)));
 
 			if (SettingsDatabase.rt.slotSelected == 1) {
 				SettingsDatabase.rt.slot1 = inputField.text;

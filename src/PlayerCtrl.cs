@@ -113,12 +113,10 @@ public class PlayerCtrl : MonoBehaviour {
 		startPos = GameObject.Find ("StartPositions/StartPos" + numPlayer).transform;
         //Camera to player
         GameObject camera = GameObject.FindWithTag("Cam" + numPlayer);
-		mainCamera = camera.gameObject.GetComponentInChildren<Camera>();
+		mainCamera = camera.GetComponentInChildren<Camera>();
         //Maximum stamina
-        float newMaxStamina = stamina;
-        maxStamina = newMaxStamina;
-        float newMaxHealth = health;
-        maxHealth = newMaxHealth;
+        maxStamina = stamina;
+        maxHealth = health;
     }
 
     /// <summary>
@@ -220,8 +218,7 @@ public class PlayerCtrl : MonoBehaviour {
         userDir = new Vector2(Input.GetAxis("Horizontal" + numPlayer), Input.GetAxis("Vertical" + numPlayer));
         // With no input, the facing is left as is rather than being turned toward a zero vector.
         if (userDir != Vector2.zero) {
-           Vector3 moveDir = new Vector3();
-	       	moveDir = (mainCamera.transform.right * userDir.x + mainCamera.transform.forward * userDir.y);
+           Vector3 moveDir = (mainCamera.transform.right * userDir.x + mainCamera.transform.forward * userDir.y);
 			// Flattening to the ground plane keeps camera pitch from tilting the hero.
 			moveDir.y = 0;
 			// Turn rate is capped at turnAngle degrees per second; at 900 and 60 fps that is 15
@@ -453,7 +450,6 @@ public class PlayerCtrl : MonoBehaviour {
         // in the stage.
         if (HeroManager.rt.capsulesInThisStage == 1 && HeroManager.rt.capsulesNow == 1 && capsuleToDestroy != null)
         {
-            Capsule capsule = capsuleToDestroy.GetComponent<Capsule>();
             Destroy(capsuleToDestroy);
             HeroManager.rt.capsulesNow--;
         }
