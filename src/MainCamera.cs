@@ -34,15 +34,14 @@ public class MainCamera : MonoBehaviour
 
     /// <summary>
     /// GetNumPlayer overwrites this at the end of Start, so the Inspector value only affects the
-    /// two lookups made before that call.
+    /// target lookup made before that call.
     /// </summary>
     public string numPlayer;
 
     void Start()
     {
-        // These lookups still use the Inspector value of numPlayer. Update repeats them with the
-        // final number.
-        startPosCamera = GameObject.Find("StartPosCamera" + numPlayer);
+        // This lookup still uses the Inspector value of numPlayer. Update repeats it, and the
+        // StartPosCamera fallback, with the final number.
         target = GameObject.FindWithTag("Player"+numPlayer);
         mainCamera = gameObject.GetComponentInChildren<Camera>();
         isInLobby = HeroManager.rt.isInLobbyOrNot;
